@@ -1,0 +1,69 @@
+// Test helpers: build what a scene would hold and drive the engine stand-in's frames and mouse.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class World
+{
+	static World() { PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "hospital-test-prefs"); }
+
+	/// A clean world: no objects, clean prefs, no ads recorded, a 1280x720 screen and a main camera.
+	public static Camera Reset()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		ConsoliAds.Reset();
+		Engine.SetScreen(1280, 720);
+		Engine.SetBuildOrder("Splash", "MainMenu");
+		GameObject cam = Obj("Main Camera", null, new Vector3(0, 0, -10));
+		cam.tag = "MainCamera";
+		return cam.AddComponent<Camera>();
+	}
+
+	public static GameObject Obj(string name, GameObject parent = null, Vector3 local = default(Vector3))
+	{
+		GameObject g = new GameObject(name);
+		if (parent != null) g.transform.SetParent(parent.transform, false);
+		g.transform.localPosition = local;
+		return g;
+	}
+
+	/// An object with a sprite and a box collider, as a tappable or draggable sprite in a scene.
+	public static GameObject Sprite(string name, GameObject parent = null, Vector3 local = default(Vector3), bool trigger = false)
+	{
+		GameObject g = Obj(name, parent, local);
+		g.AddComponent<SpriteRenderer>().sprite = Resources.Load<UnityEngine.Sprite>(name);
+		g.AddComponent<BoxCollider2D>().isTrigger = trigger;
+		return g;
+	}
+
+	public static T With<T>(this GameObject g, Action<T> wire = null) where T : Component
+	{
+		T c = g.AddComponent<T>();
+		wire?.Invoke(c);
+		return c;
+	}
+
+	public static Vector2 ScreenOf(Vector3 world)
+	{
+		Camera cam = Camera.main;
+		Vector3 c = cam.transform.position;
+		float h = cam.orthographicSize, w = h * Screen.width / Screen.height;
+		return new Vector2((world.x - c.x + w) / (2 * w) * Screen.width, (world.y - c.y + h) / (2 * h) * Screen.height);
+	}
+
+	public static void Tap(GameObject g) { Engine.Tap(ScreenOf(g.transform.position)); }
+
+	/// Presses on from, moves in a few frames to the world point to, and optionally releases there.
+	public static void Drag(GameObject from, Vector3 to, bool release = true)
+	{
+		Vector2 a = ScreenOf(from.transform.position), b = ScreenOf(to);
+		Engine.Press(a);
+		for (int i = 1; i <= 5; i++) Engine.Move(a + (b - a) * (i / 5f));
+		Engine.Step();
+		if (release) Engine.Release();
+	}
+}
