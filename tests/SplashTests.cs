@@ -5,18 +5,10 @@ using Xunit;
 
 public class SplashTests
 {
-	static SoundController BuildSplash()
+	static void BuildSplash()
 	{
-		GameObject sound = World.Obj("SoundController");
-		SoundController sc = sound.With<SoundController>(s =>
-		{
-			foreach (var f in typeof(SoundController).GetFields())
-				if (f.FieldType == typeof(AudioSource)) f.SetValue(s, sound.AddComponent<AudioSource>());
-		});
-		World.Obj("AdsController").With<AdsController>();
-		World.Obj("Fade").With<Image>().gameObject.With<Fade>();
+		World.Persistent();
 		World.Obj("SplashManager").With<SplashManager>();
-		return sc;
 	}
 
 	[Fact]

@@ -23,6 +23,25 @@ public static class World
 		return cam.AddComponent<Camera>();
 	}
 
+	/// The persistent SoundController a splash scene holds, with an AudioSource for each track.
+	public static SoundController Sound()
+	{
+		GameObject g = Obj("SoundController");
+		return g.With<SoundController>(s =>
+		{
+			foreach (var f in typeof(SoundController).GetFields())
+				if (f.FieldType == typeof(AudioSource)) f.SetValue(s, g.AddComponent<AudioSource>());
+		});
+	}
+
+	/// The splash scene's persistent helpers: SoundController, AdsController and Fade (with its Image).
+	public static void Persistent()
+	{
+		Sound();
+		Obj("AdsController").With<AdsController>();
+		Obj("Fade").With<UnityEngine.UI.Image>().gameObject.With<Fade>();
+	}
+
 	public static GameObject Obj(string name, GameObject parent = null, Vector3 local = default(Vector3))
 	{
 		GameObject g = new GameObject(name);
