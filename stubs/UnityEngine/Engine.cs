@@ -377,8 +377,8 @@ namespace UnityEngine
 			pendingScene = null;
 			foreach (Transform t in roots.ToArray()) if (!t.gameObject.keep) DestroyNow(t.gameObject);
 			mouseTarget = null;
-			SceneManager.Activate(scene);
 			Console.WriteLine("Scene loaded: " + scene);
+			SceneManager.Activate(scene);
 		}
 	}
 }
