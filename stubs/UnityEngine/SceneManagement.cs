@@ -15,7 +15,7 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		internal static List<string> buildOrder = new List<string>();
+		internal static List<string> buildOrder = new List<string> { "Splash", "MainMenu" };
 		internal static Scene active;
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 		public static Scene GetActiveScene() { return active; }
