@@ -14,8 +14,8 @@ public class SelectionPopupClicked : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// gpNo is cached at Start, so a tap opens the popup for the gameplay number stored when
-		// the scene loaded.
+		// OnMouseUp reads gpNo again: SelectionAnimation's Start may pick a new gameplay after
+		// this one has run.
 		gpNo = MyUtils.GetInt (MyConstants.GAMEPLAY_NO);
 		sm = FindObjectOfType<SelectionManager> ();
 	}
@@ -58,6 +58,7 @@ public class SelectionPopupClicked : MonoBehaviour {
 		// To activate clicked event
 		if (isClickable == false) {
 			isClickable = true;
+			gpNo = MyUtils.GetInt (MyConstants.GAMEPLAY_NO);
 			GameObject zoomPopup = sm.zoomPopups [gpNo];
 			SoundController._SC.PlayButtonTap ();
 			sm.spc = this;
