@@ -1,7 +1,7 @@
 // Small working replacement for the iTween plug-in: MoveTo, ScaleTo, RotateTo and FadeTo add an
 // iTween component that, after "delay", eases the value from where it is to the target over "time"
 // (1 s when not given; other keys are ignored), then removes itself. A newer tween of the same kind
-// on the same object replaces the older one.
+// on the same object replaces the older one when it starts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,8 +35,6 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, string kind, Hashtable args)
 	{
-		foreach (iTween old in target.GetComponents<iTween>())
-			if (old.kind == kind) { old.enabled = false; Destroy(old); }
 		iTween t = target.AddComponent<iTween>();
 		t.kind = kind;
 		t.args = args;
@@ -59,6 +57,9 @@ public class iTween : MonoBehaviour
 			delay -= Time.deltaTime;
 			if (delay > 1e-5f) return;
 			running = true;
+			// Starting takes over from a running tween of the same kind on the object.
+			foreach (iTween other in gameObject.GetComponents<iTween>())
+				if (other != this && other.kind == kind && other.running && other.enabled) { other.enabled = false; Destroy(other); }
 			Begin();
 		}
 		elapsed += Time.deltaTime;

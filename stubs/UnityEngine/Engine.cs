@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
 		internal static List<CanvasRenderer> fades = new List<CanvasRenderer>();
-		internal static HashSet<(Object, Object)> contacts = new HashSet<(Object, Object)>();
+		internal static List<(Object, Object)> contacts = new List<(Object, Object)>();
 		internal static List<string> openedUrls = new List<string>();
 		internal static double time;
 		internal static float deltaTime;
@@ -329,7 +329,7 @@ namespace UnityEngine
 						if (c is Collider2D a && a.enabled) c2.Add(a);
 						else if (c is Collider b && b.enabled) c3.Add(b);
 					}
-			HashSet<(Object, Object)> now = new HashSet<(Object, Object)>();
+			List<(Object, Object)> now = new List<(Object, Object)>();
 			for (int i = 0; i < c2.Count; i++)
 				for (int j = i + 1; j < c2.Count; j++)
 					if ((c2[i].isTrigger || c2[j].isTrigger) && c2[i].Overlaps(c2[j])) Contact(c2[i], c2[j], now, "2D");
@@ -349,7 +349,7 @@ namespace UnityEngine
 			contacts = now;
 		}
 		static bool Live(Component c) { return ((Behaviour)c).enabled && c.gameObject.activeInHierarchy; }
-		static void Contact(Component a, Component b, HashSet<(Object, Object)> now, string suffix)
+		static void Contact(Component a, Component b, List<(Object, Object)> now, string suffix)
 		{
 			(Object, Object) key = (a, b);
 			now.Add(key);
