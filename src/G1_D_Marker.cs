@@ -4,8 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Marker that draws the line to cut; unlike the other tools it uses ToolsManager, not
-/// ToolsManager_knee.
+/// Marker that draws the line to cut.
 /// </summary>
 public class G1_D_Marker : MonoBehaviour {
 
@@ -15,7 +14,7 @@ public class G1_D_Marker : MonoBehaviour {
 	private GameObject moving_tool;
 	private GameObject cap;
     public Vector3 returnPosition;
-	private ToolsManager _toolsmanager;
+	private ToolsManager_knee _toolsmanager;
 
     public Image markerline_img;
 
@@ -27,7 +26,7 @@ public class G1_D_Marker : MonoBehaviour {
 		tray_img = gameObject.GetComponent<Image> ();
 		moving_tool = gameObject.transform.GetChild (0).gameObject;
 		bottom_tray = gameObject.transform.parent.gameObject;
-		_toolsmanager = FindObjectOfType<ToolsManager> ();
+		_toolsmanager = FindObjectOfType<ToolsManager_knee> ();
 	}
 
     void OnTriggerEnter2D(Collider2D collider)

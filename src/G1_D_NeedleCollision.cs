@@ -12,14 +12,13 @@ public class G1_D_NeedleCollision : MonoBehaviour
     int sewed;
     GameObject tray_sew;
     public Vector3 returnPosition;
-    ToolsManager _toolsmanager;
+    ToolsManager_knee _toolsmanager;
     public GameObject bandage_colliders;
     // Start is called before the first frame update
     void Start()
     {
         tray_sew = this.gameObject.transform.parent.gameObject;
-        // Uses ToolsManager, not ToolsManager_knee as the other knee tools do.
-        _toolsmanager = FindObjectOfType<ToolsManager>();
+        _toolsmanager = FindObjectOfType<ToolsManager_knee>();
     }
 
     void OnTriggerEnter2D(Collider2D collider)
