@@ -129,8 +129,6 @@ public class G1_D_Medicine : MonoBehaviour
         tray_img.enabled = true;
         moving_tool.SetActive(false);
         GetComponent<Collider2D>().enabled = true;
-        // ChangeImages leaves canMove true, so BeginDrag is refused until the next EndDrag resets
-        // it.
-        canMove = true;
+        canMove = false;
     }
 }

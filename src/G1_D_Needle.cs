@@ -120,7 +120,7 @@ public class G1_D_Needle : MonoBehaviour
     {
         tray_img.enabled = true;
         moving_tool.SetActive(false);
-        // Unlike the medicine, this resets canMove so the needle can be picked up again.
+        // Resets canMove so the needle can be picked up again.
         canMove = false;
     }
 }
