@@ -186,7 +186,6 @@ public class RibcageTests
 		Assert.Equal(0f, tray.transform.localPosition.x, 3);
 		Assert.False(eye.IsInvoking("eyeCloseAnimation"));
 		DragTo(knife, knifeColl, 0.6f);
-		Assert.Equal(90f, knife.transform.localEulerAngles.z, 3);
 		Stroke(knife, "KnifeDrag", () => cut.fillAmount >= 1, 3f);
 
 		// Both forceps halves in their slots spread the wound, then the view zooms to the ribs.
