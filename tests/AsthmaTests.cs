@@ -62,7 +62,6 @@ public class AsthmaTests
 	internal static ToolsManager Level(string scene, string nextPref, out GameObject tray, out GameObject chr, out GameObject zoom, out GameObject wellDone)
 	{
 		World.Reset();
-		MyConstants.RESIZE_DIFF = 0;
 		Engine.LoadFirstScene(scene);
 		World.Persistent();
 		// LoadFirstScene took World.Reset's camera with the old scene: the level has its own.

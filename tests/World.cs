@@ -10,12 +10,13 @@ public static class World
 {
 	static World() { PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "hospital-test-prefs"); }
 
-	/// A clean world: no objects, clean prefs, no ads recorded, a 1280x720 screen and a main camera.
+	/// A clean world: no objects, clean prefs, no ads recorded, no resize set, a 1280x720 screen and a main camera.
 	public static Camera Reset()
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		ConsoliAds.Reset();
+		MyConstants.RESIZE_DIFF = 0;
 		Engine.SetScreen(1280, 720);
 		Engine.SetBuildOrder("Splash", "MainMenu");
 		GameObject cam = Obj("Main Camera", null, new Vector3(0, 0, -10));
