@@ -68,7 +68,7 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		internal virtual Vector2 Size { get { return Vector2.zero; } }
+		internal virtual Vector2 Size { get { return new Vector2(0, 0); } }
 		// The world box: size and offset through the transform's position and scale.
 		internal bool Box(out Vector3 min, out Vector3 max)
 		{
@@ -91,13 +91,12 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		internal override Vector2 Size { get { return size; } }
 	}
 
 	public class Rigidbody2D : Component
 	{
-		public bool isKinematic;
 	}
 
 	public class Collider : Behaviour

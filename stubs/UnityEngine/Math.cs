@@ -36,8 +36,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
@@ -68,7 +66,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents { get { return size * 0.5f; } }
 	}
 
 	public struct Ray
@@ -80,10 +77,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Clamp01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Abs(float f) { return Math.Abs(f); }
 	}
 
 	public static class Random

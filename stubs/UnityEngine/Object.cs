@@ -52,7 +52,6 @@ namespace UnityEngine
 		internal bool keep, activeSelfValue = true;
 		public Transform transform { get; internal set; }
 		public string tag = "Untagged";
-		public int layer;
 		public GameObject gameObject { get { return this; } }
 
 		public GameObject() : this("New Game Object") { }
@@ -105,7 +104,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>() { return (T)(object)transform.FindInChildren(typeof(T)); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> list = new List<T>();
@@ -119,8 +117,6 @@ namespace UnityEngine
 				if (g.name == name && g.activeInHierarchy) return g;
 			return null;
 		}
-
-		public void SendMessage(string method) { Engine.Send(this, method, null, true); }
 	}
 
 	public class Component : Object
@@ -130,9 +126,7 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 	}
 
 	public class Behaviour : Component

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, System.Collections.IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentValue;
 		internal List<Transform> children = new List<Transform>();
@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public System.Collections.IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -45,13 +44,6 @@ namespace UnityEngine
 			List<Transform> s = Siblings();
 			s.Remove(this);
 			s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
-		}
-		public int GetSiblingIndex() { return Siblings().IndexOf(this); }
-
-		public Transform Find(string n)
-		{
-			foreach (Transform c in children) if (c.name == n) return c;
-			return null;
 		}
 
 		public Vector3 position
@@ -89,15 +81,6 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		internal Component FindInChildren(Type type)
-		{
-			if (!gameObject.activeInHierarchy) return null;
-			Component c = gameObject.GetComponent(type);
-			if (c != null) return c;
-			foreach (Transform t in children)
-				if ((c = t.FindInChildren(type)) != null) return c;
-			return null;
-		}
 		internal void CollectInChildren<T>(List<T> list, bool includeInactive)
 		{
 			if (!includeInactive && !gameObject.activeInHierarchy) return;
@@ -124,6 +107,5 @@ namespace UnityEngine
 			get { return new Vector2(localPosition.x, localPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
-		public Vector2 sizeDelta;
 	}
 }

@@ -25,7 +25,6 @@ namespace UnityEngine.Events
 	{
 		List<Action> listeners = new List<Action>();
 		public void AddListener(Action call) { listeners.Add(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
 	}
 }
