@@ -62,12 +62,7 @@ public class AsthmaTests
 	internal static ToolsManager Level(string scene, string nextPref, out GameObject tray, out GameObject chr, out GameObject zoom, out GameObject wellDone)
 	{
 		World.Reset();
-		Engine.LoadFirstScene(scene);
-		World.Persistent();
-		// LoadFirstScene took World.Reset's camera with the old scene: the level has its own.
-		GameObject cam = World.Obj("Main Camera", null, new Vector3(0, 0, -10));
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		World.Load(scene);
 		GameObject c = World.Obj("CharacterScene"), z = World.Obj("ZoomScene");
 		z.SetActive(false);
 		World.Obj("FadeSP").AddComponent<SpriteRenderer>().gameObject.With<FadeSP>();

@@ -74,10 +74,7 @@ public class HeadTests
 	public void BurnTreatmentPlaysFromThePatientToWellDoneAndBackToSelection()
 	{
 		World.Reset();
-		Engine.LoadFirstScene("Head");
-		World.Persistent();
-		// LoadFirstScene cleared World.Reset's camera; the scene holds its own.
-		World.Obj("Main Camera", null, new Vector3(0, 0, -10)).With<Camera>().tag = "MainCamera";
+		World.Load("Head");
 		hints = new List<GameObject>();
 		GameObject canvas = World.Obj("Canvas");
 		canvas.transform.localScale = Vector3.one / 72f;

@@ -37,8 +37,6 @@ public class KneeTests
 
 	static ToolsManager_knee Build(out Button kneeTap, out Button done)
 	{
-		World.Persistent();
-		World.Obj("Main Camera", null, new Vector3(0, 0, -10)).With<Camera>().tag = "MainCamera";
 		canvas = World.Obj("Canvas");
 		canvas.transform.localScale = Vector3.one * 0.01f;
 		GameObject chr = World.Obj("Char", canvas), kneeImg = Ui("Knee", chr), onChar = Off(Ui("bandage_onChar", chr)), bg = Off(Ui("zoom_bg", canvas));
@@ -142,7 +140,7 @@ public class KneeTests
 	public void KneeIsTreatedFromTheTapToWellDoneWithOneMissedMedicineDrop()
 	{
 		World.Reset();
-		Engine.LoadFirstScene("Knee");
+		World.Load("Knee");
 		ToolsManager_knee tm = Build(out Button kneeTap, out Button done);
 		Engine.Step();
 		Engine.Click(kneeTap);

@@ -85,9 +85,7 @@ public class RibcageTests
 	public void PlaysFromUndressingToWellDoneAndSelectionScreen()
 	{
 		World.Reset();
-		Engine.LoadFirstScene("Ribcage");
-		World.Persistent();
-		World.Obj("Main Camera", null, new Vector3(0, 0, -10)).With<Camera>().tag = "MainCamera";
+		World.Load("Ribcage");
 		hints = World.Obj("Hints");
 
 		// Character view: undressing frames, eyes, wound and the targets on the chest.

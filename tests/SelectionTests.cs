@@ -28,18 +28,10 @@ public class SelectionTests
 		return g;
 	}
 
-	/// Loads a scene, with the splash's persistent objects (made once) and the scene's own camera.
-	static void Load(string scene)
-	{
-		Engine.LoadFirstScene(scene);
-		if (SoundController._SC == null) World.Persistent();
-		World.Obj("Main Camera", null, new Vector3(0, 0, -10)).With<Camera>().tag = "MainCamera";
-	}
-
 	/// The SelectionScreen as its scene held it.
 	static Sel LoadSelection()
 	{
-		Load("SelectionScreen");
+		World.Load("SelectionScreen");
 		Sel s = new Sel();
 		GameObject ui = World.Obj("Canvas");
 		s.sm = World.Obj("SelectionManager").With<SelectionManager>(m => { m.Scenes = Gameplays; m.zoomPopups = s.popups; });
@@ -246,7 +238,7 @@ public class SelectionTests
 	{
 		World.Reset();
 		MyUtils.SetBool(MyConstants.EYE_PLAYED, true);
-		Load("LevelSelect");
+		World.Load("LevelSelect");
 		GameObject ui = World.Obj("Canvas");
 		SelectManager m = World.Obj("SelectManager", ui).With<SelectManager>(x =>
 		{
@@ -298,7 +290,7 @@ public class SelectionTests
 
 	static GameObject LoadGameplayEnd(string scene)
 	{
-		Load(scene);
+		World.Load(scene);
 		World.Obj("FadeSP").With<SpriteRenderer>().gameObject.With<FadeSP>();
 		GameObject done = World.Sprite("WellDone", null, new Vector3(2, 1, 0));
 		done.With<WellDone>();

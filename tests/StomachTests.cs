@@ -66,9 +66,7 @@ public class StomachTests
 	public void StomachPlaysFromTheTapOnTheCharacterToWellDone()
 	{
 		World.Reset();
-		Engine.LoadFirstScene("Stomach");
-		World.Persistent();
-		World.Obj("Main Camera", null, new Vector3(0, 0, -10)).With<Camera>().tag = "MainCamera";
+		World.Load("Stomach");
 		Pic("FadeSP", null).With<FadeSP>();
 		ParticleSystem particles = World.Obj("FinishParticles").With<ParticleSystem>();
 		tray = Pic("bottom_tray", World.Obj("TrayHolder", null, new Vector3(0, -5, 0)), 8);

@@ -70,12 +70,7 @@ class ToolLevel
 	public ToolLevel(string scene, string nextPref)
 	{
 		World.Reset();
-		Engine.LoadFirstScene(scene);
-		World.Persistent();
-		// LoadFirstScene destroyed the camera World.Reset made; the scene holds its own.
-		GameObject cam = World.Obj("Main Camera", null, new Vector3(0, 0, -10));
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		World.Load(scene);
 		World.Obj("FadeSP").With<SpriteRenderer>().gameObject.With<FadeSP>();
 		tray = World.Obj("bottom_tray", World.Obj("Tray", null, new Vector3(0, -4, 0)), new Vector3(8, 0, 0));
 		tray.AddComponent<SpriteRenderer>().enabled = false;

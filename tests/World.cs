@@ -19,6 +19,20 @@ public static class World
 		MyConstants.RESIZE_DIFF = 0;
 		Engine.SetScreen(1280, 720);
 		Engine.SetBuildOrder("Splash", "MainMenu");
+		return MainCamera();
+	}
+
+	/// Makes scene active as a load would, keeping (or building) the splash's persistent objects,
+	/// and gives it its own main camera.
+	public static void Load(string scene)
+	{
+		Engine.LoadFirstScene(scene);
+		if (SoundController._SC == null) Persistent();
+		MainCamera();
+	}
+
+	static Camera MainCamera()
+	{
 		GameObject cam = Obj("Main Camera", null, new Vector3(0, 0, -10));
 		cam.tag = "MainCamera";
 		return cam.AddComponent<Camera>();
