@@ -55,6 +55,11 @@ public class Dropper : MonoBehaviour {
 				collider.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
 				dropper_obj = collider.transform.GetChild(0).gameObject;
 				GetComponent<Collider2D>().enabled = true;
+				// OnMouseUp skips the untagged tool, so the hints are hidden here.
+				for(int i=0;i<hints.Length;i++)
+				{
+					hints[i].SetActive(false);
+				}
 	
 			}
 		}

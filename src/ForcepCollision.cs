@@ -44,6 +44,8 @@ public class ForcepCollision : MonoBehaviour {
 			// Bottom half locks the whole tray tool and starts the stretch sequence, so it is
 			// expected to land second.
 			tray_forcep.tag = "Untagged";
+			// The untagged tray skips Forceps.OnMouseUp, so the hint is hidden here.
+			_forcep.hint_bottom.SetActive(false);
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
 			collider.GetComponent<BoxCollider2D> ().enabled = false;
 			gameObject.transform.parent =collider.transform;

@@ -57,6 +57,8 @@ public class ForcepCollision_Blood : MonoBehaviour {
 
 			// Untagging the tray blocks every further pick, since Forceps checks the tag.
 			tray_forcep.tag = "Untagged";
+			// The untagged tray skips Forceps.OnMouseUp, so the hint is hidden here.
+			_forcep.hint_bottom.SetActive(false);
 			//end collider
 			GetComponent < BoxCollider2D >().enabled = false;
 			collider.GetComponent < BoxCollider2D >().enabled = false;

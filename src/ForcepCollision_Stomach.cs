@@ -47,6 +47,8 @@ public class ForcepCollision_Stomach : MonoBehaviour {
 		else if(gameObject.name == "forcep_left" && collider.name == "ForcepColl_left") {
 			// Untagging the tray ends dragging, which makes the left half the final step.
 			tray_forcep.tag = "Untagged";
+			// The untagged tray skips Forceps.OnMouseUp, so the hint is hidden here.
+			_forcep.hint_bottom.SetActive(false);
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
 			collider.GetComponent<BoxCollider2D> ().enabled = false;
 			gameObject.transform.parent = collider.transform;

@@ -41,6 +41,8 @@ public class Forceps : MonoBehaviour {
 	void OnMouseDown () {
 		if ( gameObject.tag != "Untagged" ) {
 
+			// A pick within the return delay cancels the pending swap, which would hide this half.
+			CancelInvoke ("ChangeImages");
 			//change the image
 			canMove = true;
 			tray_img.enabled = false;
@@ -97,6 +99,8 @@ public class Forceps : MonoBehaviour {
 				hint_top.SetActive(false);
 			} else {
 				iTween.MoveTo ( forcep_left, iTween.Hash ( "position", returnPosition, "time", .25, "islocal", true ) );
+				// The right half may have landed during this drag, so its hint goes too.
+				hint_top.SetActive(false);
 				hint_bottom.SetActive(false);
 			}
 

@@ -53,6 +53,11 @@ public class Thorat_Injection : MonoBehaviour
 			}
 			
 			collider.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
+			// OnMouseUp skips the untagged tool, so the hints are hidden here.
+			for(int i=0; i< hints.Length ; i++)
+			{
+				hints[i].SetActive(false);
+			}
 		}
 	}
 	

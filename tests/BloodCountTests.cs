@@ -99,6 +99,7 @@ public class BloodCountTests
 		ToolLevel.Until(() => l.zoom2.activeSelf);
 		Assert.Equal(rightAt.transform, right.transform.parent);
 		Assert.Equal(1, cut.transform.localScale.x, 3);
+		Assert.False(hintTop.activeSelf || hintBottom.activeSelf);
 
 		ToolLevel.Until(() => tweezer.tag == "MoveToolTag");
 		Engine.Press(World.ScreenOf(tweezer.transform.position));

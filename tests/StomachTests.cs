@@ -164,6 +164,7 @@ public class StomachTests
 		Path(forceps, true, At(collLeft));
 		Next(stick);
 		Assert.True(zoomView.activeSelf && !charView.activeSelf);
+		Assert.False(ht.activeSelf || hb.activeSelf);
 
 		// Stick: holds each tissue aside; a tap on it lets the tissue go.
 		Path(stick, true, At(tissueR)); Engine.Run(0.6f); World.Tap(inpos);

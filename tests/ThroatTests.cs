@@ -148,7 +148,7 @@ class ToolLevel
 		drop.AddComponent<SpriteRenderer>();
 		drop.transform.localScale = Vector3.zero;
 		held.With<Blood_DropperClick>(c => { c.dropper_pressed = pressed; c.drop = drop; c.dropPos = new Vector3(0, -1, 0); c.total_collisions = at.Length; });
-		t.With<Dropper>(d => d.hints = new GameObject[0]);
+		t.With<Dropper>(d => d.hints = new[] { World.Obj("dropper_hint", parent) });
 		targets = Array.ConvertAll(at, p => Target("drop_" + p.x, parent, p.x, p.y, "DropperColliderTag", "spot", "drop_hint"));
 		return t;
 	}
@@ -162,6 +162,7 @@ class ToolLevel
 			Until(() => dropper.tag == "MoveToolTag");
 			World.Drag(dropper, target.transform.position);
 			Assert.Equal(target.transform, held.transform.parent);
+			Assert.False(dropper.GetComponent<Dropper>().hints[0].activeSelf);
 			Engine.Run(1f);
 			for (int i = 0; i < 2; i++)
 			{
@@ -180,7 +181,7 @@ class ToolLevel
 		GameObject[] frames = new GameObject[3];
 		for (int i = 0; i < 3; i++) (frames[i] = World.Obj("syringe_" + i, held)).AddComponent<SpriteRenderer>();
 		held.With<Thorat_InjectionClick>(c => { c.injection_1 = frames[0]; c.injection_2 = frames[1]; c.injection_3 = frames[2]; });
-		t.With<Thorat_Injection>(s => s.hints = new GameObject[0]);
+		t.With<Thorat_Injection>(s => s.hints = new[] { World.Obj("syringe_hint", parent) });
 		targets = new[] { Target("1", parent, -6.5f, -1.5f, "InjectionColliderTag", "swelling", "inj_hint"), Target("2", parent, 6.5f, -1.5f, "InjectionColliderTag", "swelling", "inj_hint") };
 		return t;
 	}
@@ -194,6 +195,7 @@ class ToolLevel
 			Until(() => syringe.tag == "MoveToolTag");
 			World.Drag(syringe, target.transform.position);
 			Assert.Equal(target.transform, held.transform.parent);
+			Assert.False(syringe.GetComponent<Thorat_Injection>().hints[0].activeSelf);
 			Engine.Run(0.2f);
 			World.Tap(held);
 		}
