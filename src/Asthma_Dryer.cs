@@ -28,7 +28,7 @@ public class Asthma_Dryer : MonoBehaviour
             collider.enabled = false;
 
             iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(0, -2.34f, 0), "time", 0.5f, "islocal", true));
-            iTween.RotateTo(gameObject, iTween.Hash("z", 0, "duration", 0.1f, "islocal", true));
+            iTween.RotateTo(gameObject, iTween.Hash("z", 0, "time", 0.1f, "islocal", true));
 
             dryerParticle.Play();
             _moveTool.StartCoroutine("ToolBack", 4);

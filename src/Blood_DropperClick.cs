@@ -46,7 +46,7 @@ public class Blood_DropperClick : MonoBehaviour
         dropper_pressed.SetActive(true);
         iTween.ScaleTo(drop, iTween.Hash("scale", new Vector3(1, 1, 1), "time", 0.2f, "islocal", true));
         yield return new WaitForSeconds(0.1f);
-        iTween.MoveTo(drop, iTween.Hash("y", -1.45f, "duration", 0.05f, "islocal", true));
+        iTween.MoveTo(drop, iTween.Hash("y", -1.45f, "time", 0.05f, "islocal", true));
         yield return new WaitForSeconds(0.06f);
         Color drop_color = drop.GetComponent<SpriteRenderer>().color;
         // Ten 0.1 steps over about 1 s take the drop from the alpha 1 set below down to clear.

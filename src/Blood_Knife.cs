@@ -18,7 +18,7 @@ public class Blood_Knife : MonoBehaviour
             // below.
             moving_tool.transform.parent = collider.transform;
             iTween.MoveTo(moving_tool, iTween.Hash("position", new Vector3(-0.33f, -1.55f, 0), "time", 0.1f, "islocal", true));
-            iTween.RotateTo(moving_tool, iTween.Hash("z", -5f, "duration", 0.1f, "islocal", true));
+            iTween.RotateTo(moving_tool, iTween.Hash("z", -5f, "time", 0.1f, "islocal", true));
             moving_tool.transform.localScale = Vector3.one;
             moving_tool.tag = "MoveToolTag";
             // The root stays behind at a fixed local spot while the child stays on the patient.

@@ -31,7 +31,7 @@ public class Dropper : MonoBehaviour {
 			// Disabling the collider stops it from triggering a second time.
 			collider.enabled =false;
 			moving_tool.transform.parent = collider.transform;
-			iTween.MoveTo(moving_tool, iTween.Hash("position",new Vector3(0.5f,1.5f,0),"duration",0.05f,"islocal",true));
+			iTween.MoveTo(moving_tool, iTween.Hash("position",new Vector3(0.5f,1.5f,0),"time",0.05f,"islocal",true));
 			moving_tool.tag = "MoveToolTag";
 			// The tray item goes home while moving_tool stays parented to the collider.
 			gameObject.transform.localPosition= returnPosition;
@@ -49,7 +49,7 @@ public class Dropper : MonoBehaviour {
 				gameObject.tag = "Untagged";
 				collider.enabled =false;
 				moving_tool.transform.parent = collider.transform;
-				iTween.MoveTo(moving_tool, iTween.Hash("position",new Vector3(0.55f,1.5f,0),"duration",0.05f,"islocal",true));
+				iTween.MoveTo(moving_tool, iTween.Hash("position",new Vector3(0.55f,1.5f,0),"time",0.05f,"islocal",true));
 				moving_tool.tag = "MoveToolTag";
 				gameObject.transform.localPosition= returnPosition;
 				collider.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;

@@ -48,7 +48,7 @@ public class Eye_DropperClick : MonoBehaviour
 		dropper_pressed.SetActive(true);
 		iTween.ScaleTo(drop, iTween.Hash("scale",Vector3.one,"time",0.2f,"islocal",true));
 		yield return new WaitForSeconds(0.1f);
-		iTween.MoveTo(drop,iTween.Hash("y",-1.45f,"duration",0.05f,"islocal",true));
+		iTween.MoveTo(drop,iTween.Hash("y",-1.45f,"time",0.05f,"islocal",true));
 		yield return new WaitForSeconds(0.06f);
 		Color drop_color = drop.GetComponent<SpriteRenderer>().color;
 		// Ten steps of 0.1 alpha over about 1 s make the drop fully transparent.

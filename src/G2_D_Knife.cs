@@ -44,7 +44,7 @@ public class G2_D_Knife : MonoBehaviour
             gameObject.transform.parent = collider.transform;
             iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(15, -11, 0), "time", 0.1f, "islocal", true));
             // Turned 90 degrees so the blade lies along the cut line while it is dragged.
-            iTween.RotateTo(gameObject, iTween.Hash("z", 90, "duration", 0.1f, "islocal", true));
+            iTween.RotateTo(gameObject, iTween.Hash("z", 90, "time", 0.1f, "islocal", true));
             cut_image.enabled = true;
             hint.SetActive(false);
             // The half-second delay before enabling KnifeDrag keeps the snap drag from advancing

@@ -35,7 +35,7 @@ public class Knife : MonoBehaviour {
 			
 			iTween.RotateTo (moving_tool, iTween.Hash (
 				"z", -9.8f,
-				"duration", 0.1f,
+				"time", 0.1f,
 				"islocal", true));
 
 			moving_tool.transform.localScale = Vector3.one;

@@ -44,12 +44,12 @@ public class Thorat_Injection : MonoBehaviour
 			if (collider.name == "1")
 			{
 				iTween.MoveTo(moving_tool , iTween.Hash("position" , new Vector3(0.7f , -2.25f , 0) , "time" , 0.1 , "islocal" , true));
-				iTween.RotateTo(moving_tool , iTween.Hash("z" , -13 , "duration" , 0.1f));
+				iTween.RotateTo(moving_tool , iTween.Hash("z" , -13 , "time" , 0.1f));
 			}
 			else 
 			{
 				iTween.MoveTo(moving_tool , iTween.Hash("position" , new Vector3(-1f , -2f , 0) , "time" , 0.1 , "islocal" , true));
-				iTween.RotateTo(moving_tool , iTween.Hash("z" , -60 , "duration" , 0.1f));
+				iTween.RotateTo(moving_tool , iTween.Hash("z" , -60 , "time" , 0.1f));
 			}
 			
 			collider.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = false;
