@@ -53,6 +53,9 @@ public class G1_D_Bandage : MonoBehaviour
             bandage = collider.transform.GetChild(1).gameObject;
 
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            // EndDrag skips the untagged tool, so the hints are hidden here.
+            for (int i = 0; i < hints.Length; i++)
+                hints[i].SetActive(false);
             SoundController._SC.PlayBandageSound();
             StartCoroutine(BandageAnimation());
         }

@@ -55,6 +55,9 @@ public class G1_D_Dropper : MonoBehaviour
 
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
             this_collider = collider.gameObject;
+            // EndDrag skips the untagged tool, so the hints are hidden here.
+            hint_lower.SetActive(false);
+            hint_upper.SetActive(false);
         }
     }
 
@@ -113,6 +116,8 @@ public class G1_D_Dropper : MonoBehaviour
         Invoke("ChangeImages", 0.25f);
 
         drop_no = 0;
+        // Disarmed until the next spot, so a press while the dropper returns counts no drop.
+        moving_tool.tag = "Untagged";
         // Two placements means both spots have been treated.
         if (collision_no == 2)
             _toolsmanager.Invoke("TrayBack", 0.5f);

@@ -49,14 +49,12 @@ public class G1_D_Forcep : MonoBehaviour
 			else 
 			{
 				forcep_left.SetActive(true);
+				hint_left.SetActive(true);
 
 				//if the tool is colliding,it has tweening enabled
 				if(forcep_left.GetComponent<iTween>())
 				{
 					Destroy(forcep_left.GetComponent<iTween>());
-					// The left hint is shown only when a running tween had to be removed from the
-					// left forcep.
-					hint_left.SetActive(true);
 				}
 			}
 			// Colliders stay off between drags so a forcep lying still cannot trigger anything.

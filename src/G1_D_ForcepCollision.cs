@@ -50,6 +50,8 @@ public class G1_D_ForcepCollision : MonoBehaviour
             // The tray forcep is untagged only when the left half lands, so the tool can no longer
             // be picked up after that.
             tray_forcep.tag = "Untagged";
+            // G1_D_Forcep.EndDrag skips the untagged tray, so the hint is hidden here.
+            _forcep.hint_left.SetActive(false);
             _forcep.hasRightCollided = true;
             this.gameObject.GetComponent<BoxCollider2D>().enabled = false;
             collider.GetComponent<BoxCollider2D>().enabled = false;

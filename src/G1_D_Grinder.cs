@@ -67,6 +67,9 @@ public class G1_D_Grinder : MonoBehaviour {
             // Switches the drag hint to the upper target for the next drag.
             isLowerCollided = true;
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            // EndDrag skips the untagged tool, so its hint and collider are turned off here.
+            hint_lower.SetActive(false);
+            GetComponent<Collider2D>().enabled = false;
         }
 
         if (collider.name == "GrinderCollider_upper")           //Upper Grinder
@@ -80,6 +83,8 @@ public class G1_D_Grinder : MonoBehaviour {
             InvokeRepeating("CutterAnimation", 0.02f, 0.5f);
             StartCoroutine(GrinderAnimation_2());
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            hint_upper.SetActive(false);
+            GetComponent<Collider2D>().enabled = false;
         }
     }
 

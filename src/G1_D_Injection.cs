@@ -56,6 +56,9 @@ public class G1_D_Injection : MonoBehaviour {
             collision_no += 1;
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
             this_collider = collider.gameObject;
+            // EndDrag skips the untagged tool, so the hints are hidden here.
+            hint_lower.SetActive(false);
+            hint_upper.SetActive(false);
         }
         if (collider.name == "InjectionCollider_upper")
         {
@@ -69,6 +72,8 @@ public class G1_D_Injection : MonoBehaviour {
             collision_no += 1;
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
             this_collider = collider.gameObject;
+            hint_lower.SetActive(false);
+            hint_upper.SetActive(false);
         }
     }
 

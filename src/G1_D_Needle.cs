@@ -78,6 +78,11 @@ public class G1_D_Needle : MonoBehaviour
             _toolmanager.Invoke("TrayBack", 0.5f);
             // Enabling the bandage spots hands over to the next step only after the last stitch.
             bandage_colliders.SetActive(true);
+            // EndDrag skipped the untagged needle, so the hints are hidden here.
+            for (int i = 0; i < needle_hint.Length; i++)
+            {
+                needle_hint[i].SetActive(false);
+            }
         }
     }
     public void BeginDrag()

@@ -46,6 +46,7 @@ public class G1_D_Stick : MonoBehaviour
             // Tagging the in-place stick lets JhilriDrag react to it; the tray copy is untagged.
             stick_inpos.tag = "MoveToolTag";
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            hint.SetActive(false);
             SoundController._SC.PlayCollisionSound();
         }
     }

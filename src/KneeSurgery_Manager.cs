@@ -21,6 +21,7 @@ public class KneeSurgery_Manager : MonoBehaviour
         // An untagged knee ignores the tap, and the zoom cannot restart.
         if(knee.tag != "Untagged")
         {
+            knee.tag = "Untagged";
             knee.transform.GetChild(0).gameObject.SetActive(false);
             StartCoroutine(ZoomKnee_E());
         }
