@@ -47,6 +47,10 @@ public class G2_D_Bandage : MonoBehaviour
 			collider.transform.SetAsLastSibling ();
 			curr_collider = collider.gameObject;
 			collider.transform.GetChild (1).GetComponent<Image> ().enabled = false;
+			// EndDrag skips the untagged tool, so the hints are hidden here.
+			for (int i = 0; i < hints.Length; i++) {
+				hints [i].SetActive (false);
+			}
 			SoundController._SC.PlayBandageSound();
 			iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3 (70f, 18f, 0f), "time", 0.25f, "islocal", true));
 			StartCoroutine (BandageAnimation ());

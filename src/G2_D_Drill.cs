@@ -58,6 +58,9 @@ public class G2_D_Drill : MonoBehaviour
 
 			//hides the normal screw,so that,only the rotating screw is visible
 			collider.transform.GetChild (0).GetComponent<Image> ().enabled = false;
+			// EndDrag skips the untagged tool, so the hints are hidden here.
+			hint_left.SetActive (false);
+			hint_right.SetActive (false);
 
 
 		}

@@ -48,6 +48,8 @@ public class G2_D_ForcepCollision : MonoBehaviour
             // Only the bottom half clears the tray tag, so dropping the top half alone still lets
             // the player drag again.
             tray_forcep.tag = "Untagged";
+            // G1_D_Forcep.EndDrag skips the untagged tray, so the hint is hidden here.
+            _forcep.hint_left.SetActive(false);
             _forcep.hasRightCollided = true;
 
             GetComponent<BoxCollider2D>().enabled = false;

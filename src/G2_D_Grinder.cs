@@ -46,6 +46,9 @@ public class G2_D_Grinder : MonoBehaviour
             boneParticles.Play();
             collision_no++;
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            // EndDrag skips the untagged tool, so the hints are hidden here.
+            hint_left.SetActive(false);
+            hint_right.SetActive(false);
         }
         else if(collider.name == "grinderColl_right")
         {
@@ -59,6 +62,8 @@ public class G2_D_Grinder : MonoBehaviour
             boneParticles.Play();
             collision_no++;
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            hint_left.SetActive(false);
+            hint_right.SetActive(false);
         }
     }
 

@@ -85,6 +85,11 @@ public class G2_D_Needle : MonoBehaviour
             Invoke("ChangeImages", 0.25f);
             _toolsmanager.Invoke("TrayBack", 0.5f);
             bandage_colliders.SetActive(true);
+            // EndDrag skipped the untagged needle, so the hints are hidden here.
+            for (int a = 0; a < needle_hint.Length; a++)
+            {
+                needle_hint[a].SetActive(false);
+            }
         }
     }
 

@@ -60,6 +60,9 @@ public class G2_D_Screw : MonoBehaviour {
             if(collision_no == 2)
             {
                 _toolsmanager.Invoke("TrayBack",0.2f);
+                // A release before ChangeTag skips EndDrag, so the hints are hidden here.
+                hint_left.SetActive(false);
+                hint_right.SetActive(false);
             }
         }
     }

@@ -91,6 +91,8 @@ public class G2_D_Stick : MonoBehaviour {
 
             stick_inpos.tag = "MoveToolTag";
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            hint_top.SetActive(false);
+            hint_bottom.SetActive(false);
             SoundController._SC.PlayCollisionSound();
         }
         else if( collider.name == "tissueBack_bottom")
@@ -107,6 +109,8 @@ public class G2_D_Stick : MonoBehaviour {
 
             stick_inpos.tag = "MoveToolTag";
             collider.transform.GetChild(0).GetComponent<Image>().enabled = false;
+            hint_top.SetActive(false);
+            hint_bottom.SetActive(false);
             SoundController._SC.PlayCollisionSound();
         }
     }
