@@ -14,8 +14,9 @@ public class CharEye_SP : MonoBehaviour {
 	void Start () {
 
 		eyeCloseImg = gameObject.GetComponent<SpriteRenderer>();
-		// OnEnable runs before Start and already schedules this repeat, so on first activation two
-		// repeats run and blinks start twice per cycle.
+		// OnEnable runs before Start and already scheduled this repeat; cancelling it first keeps
+		// one repeat, so each cycle blinks once.
+		CancelInvoke ();
 		InvokeRepeating ( "eyeCloseAnimation", 0.5f, 2f );
 
 	}

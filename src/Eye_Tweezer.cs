@@ -53,6 +53,8 @@ public class Eye_Tweezer : MonoBehaviour {
 			moving_tool.transform.GetComponent<SpriteRenderer> ().enabled = false;
 			tweezer_closed.SetActive (true);
 			collider.transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
+			// OnMouseUp skips the untagged tool, so the hint is hidden here.
+			hint.SetActive (false);
 			SoundController._SC.PlayBoneCollision ();
 			StartCoroutine (TweezerAnimation2 ());
 

@@ -38,6 +38,7 @@ public class Stomach_Cotton : MonoBehaviour
 
             gameObject.transform.localScale = Vector3.one;
 
+            tray_img.enabled = false;
             moving_tool.SetActive(true);
             // The dragged copy is drawn larger than its tray size by RESIZE_DIFF on x and y.
             moving_tool.transform.localScale = new Vector3(scale.x + MyConstants.RESIZE_DIFF, scale.y + MyConstants.RESIZE_DIFF);

@@ -79,6 +79,9 @@ public class Stomach_Laser : MonoBehaviour
                     total_killed++;
                     isCollided = false;
 
+                    // Untagged, so the exit callback that disabling raises does not turn the dead
+                    // insect's collider back on.
+                    collider.tag = "Untagged";
                     collider.enabled = false;
 
                     // Stops the repeating callbacks and any pending fade before the next insect is

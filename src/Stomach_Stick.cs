@@ -68,6 +68,11 @@ public class Stomach_Stick : MonoBehaviour
             gameObject.transform.localPosition = returnPosition;
 
             collider.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+            // OnMouseUp skips the untagged tool, so the hints are hidden here.
+            for (int i = 0; i < hints.Length; i++)
+            {
+                hints[i].SetActive(false);
+            }
             SoundController._SC.PlayCollisionSound();
         }
         else if (collider.name == "tissue_left")
@@ -89,6 +94,10 @@ public class Stomach_Stick : MonoBehaviour
             gameObject.transform.localPosition = returnPosition;
 
             collider.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+            for (int i = 0; i < hints.Length; i++)
+            {
+                hints[i].SetActive(false);
+            }
             SoundController._SC.PlayCollisionSound();
         }
 
