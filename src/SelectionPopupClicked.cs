@@ -48,8 +48,9 @@ public class SelectionPopupClicked : MonoBehaviour {
 		if (play.GetComponent<TweenScale>() != null)
 			Destroy (play.GetComponent<TweenScale> ());
 
-		// A second call without ClosePopup adds another repeating invoke, and the pulses then
+		// A second call without ClosePopup replaces the repeating invoke, so the pulses never
 		// overlap.
+		CancelInvoke ("PlayScalingPingPongStart");
 		InvokeRepeating("PlayScalingPingPongStart", 2, 2);
 	}
 
@@ -78,6 +79,7 @@ public class SelectionPopupClicked : MonoBehaviour {
 			if (play.GetComponent<TweenScale>() != null)
 				Destroy (play.GetComponent<TweenScale> ());
 
+			CancelInvoke ("PlayScalingPingPongStart");
 			InvokeRepeating("PlayScalingPingPongStart", 2, 2);
 		}
 	}

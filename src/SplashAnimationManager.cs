@@ -31,6 +31,7 @@ public class SplashAnimationManager : MonoBehaviour {
 	void Start () {
 		StartCoroutine (AnimationE ());
 		StartCoroutine (AmbulanceLightAnimation_1 ());
+		StartCoroutine (AmbulanceLightAnimation_2 ());
 	}
 
 	/// <summary>

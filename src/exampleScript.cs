@@ -15,6 +15,10 @@ public class exampleScript : MonoBehaviour, IGSSInAppPurchases {
 		// completed event.
 		ConsoliAds.onRewardedVideoAdCompletedEvent += onRewardedVideoAdCompleted;
 	}
+
+	void OnDestroy () {
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoAdCompleted;
+	}
 	
 	public void purchaseIAppItem(){
 		// Passing this makes the result arrive in the two callbacks below.

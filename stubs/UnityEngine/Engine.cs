@@ -155,6 +155,7 @@ namespace UnityEngine
 		}
 		static void Forget(Component c)
 		{
+			if (c is Behaviour b && b.awoken) Send(b, "OnDestroy", null);
 			c.destroyed = true;
 			coroutines.RemoveAll(r => r.owner == (object)c);
 			invokes.RemoveAll(i => i.owner == (object)c);
