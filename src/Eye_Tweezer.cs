@@ -81,6 +81,8 @@ public class Eye_Tweezer : MonoBehaviour {
 	void OnMouseDown() {
 		if(gameObject.tag != "Untagged")
 		{
+			// A pick within the return delay cancels the pending swap, which would hide the tool.
+			CancelInvoke ("ChangeImages");
 			gameObject.transform.localScale = Vector3.one;
 			canMove = true;
 			tray_img.enabled = false;

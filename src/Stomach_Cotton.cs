@@ -38,6 +38,8 @@ public class Stomach_Cotton : MonoBehaviour
 
             gameObject.transform.localScale = Vector3.one;
 
+            // A pick within the return delay cancels the pending swap, which would undo this one.
+            CancelInvoke("ChangeImages");
             tray_img.enabled = false;
             moving_tool.SetActive(true);
             // The dragged copy is drawn larger than its tray size by RESIZE_DIFF on x and y.
