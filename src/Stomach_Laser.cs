@@ -26,7 +26,7 @@ public class Stomach_Laser : MonoBehaviour
     {
         moving_tool = gameObject.transform.GetChild(0).gameObject;
 
-        _moveTool = gameObject.GetComponent<MoveTool>() as MoveTool;
+        _moveTool = gameObject.GetComponent<MoveTool>();
 
         _toolsManager = FindObjectOfType<ToolsManager>();
     }

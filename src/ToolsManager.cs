@@ -31,7 +31,7 @@ public class ToolsManager : MonoBehaviour {
 	{
 		if(tool_no != tools.Length)
 		{
-			curr_tool = tools[tool_no] as GameObject;
+			curr_tool = tools[tool_no];
 		}
 		// Slides the tray in over 0.7 s; EnableTool waits the same 0.7 s before pulsing the tool.
 		iTween.MoveTo(bottom_tray, iTween.Hash("x",0,"time",0.7f,"islocal",true,"easetype",iTween.EaseType.easeOutBack));
@@ -49,7 +49,7 @@ public class ToolsManager : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.7f);
 		Vector3 scale = curr_tool.transform.localScale;
-		TweenScale tween = curr_tool.AddComponent<TweenScale>() as TweenScale;
+		TweenScale tween = curr_tool.AddComponent<TweenScale>();
 		tween.from = scale;
 		// Example: a scale of 1 pulses between 1 and 1.2.
 		tween.to = new Vector2(scale.x + 0.2f,scale.y + 0.2f);
