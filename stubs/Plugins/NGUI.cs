@@ -13,8 +13,6 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1;
 	float factor, direction = 1;
 
-	public float tweenFactor { get { return factor; } }
-
 	public void PlayForward() { direction = 1; enabled = true; }
 	public void PlayReverse() { direction = -1; enabled = true; }
 

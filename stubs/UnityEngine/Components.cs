@@ -121,7 +121,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 

@@ -39,7 +39,7 @@ namespace UnityEngine
 			foreach (Transform t in roots.ToArray()) DestroyNow(t.gameObject);
 			roots.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); fades.Clear(); contacts.Clear(); openedUrls.Clear();
 			time = 0; deltaTime = 0; frame = 0; pendingScene = null; mouseTarget = null; pressPending = releasePending = false;
-			Input.button = Input.buttonDown = Input.buttonUp = false; Input.keys.Clear(); Input.keysDown.Clear();
+			Input.button = false; Input.keys.Clear(); Input.keysDown.Clear();
 			Input.mousePosition = Vector3.zero;
 			SceneManager.active = new Scene();
 			AudioSource.clipsPlayedAtPoint.Clear();
@@ -82,7 +82,6 @@ namespace UnityEngine
 			fades.RemoveAll(r => r.destroyed || r.fadeTime >= r.fadeDuration);
 			Triggers();
 			EndOfFrame();
-			Input.buttonDown = Input.buttonUp = false;
 			Input.keysDown.Clear();
 		}
 
@@ -275,7 +274,7 @@ namespace UnityEngine
 			if (pressPending)
 			{
 				pressPending = false;
-				Input.button = Input.buttonDown = true;
+				Input.button = true;
 				mouseTarget = HitUnderMouse();
 				if (mouseTarget != null) Send(mouseTarget, "OnMouseDown", null, false);
 			}
@@ -283,7 +282,7 @@ namespace UnityEngine
 			if (releasePending)
 			{
 				releasePending = false;
-				Input.button = false; Input.buttonUp = true;
+				Input.button = false;
 				GameObject target = mouseTarget;
 				mouseTarget = null;
 				if (target == null) return;

@@ -16,12 +16,9 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static bool button, buttonDown, buttonUp;
+		internal static bool button;
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; internal set; }
-		public static bool GetMouseButton(int b) { return b == 0 && button; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && buttonDown; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && buttonUp; }
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
 	}
